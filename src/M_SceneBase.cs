@@ -15,6 +15,8 @@ public class M_SceneBase : MonoBehaviour
     //-----------------------------------------------------------------------------------------------------------------------
 	public void PlayClickSound()
     {
+        AudioButton audioButton = GetComponent<AudioButton>();
+        if (audioButton) audioButton.PlayAudio();
      }
     //-----------------------------------------------------------------------------------------------------------------------
 
@@ -40,6 +42,8 @@ public class M_SceneBase : MonoBehaviour
 
     public void ButtonClick_SaveSelection()
     {
+        PlayClickSound();
+
         SceneManager.LoadScene( 14 );
     }
     public void ButtonClick_LevelSelect()

@@ -35,10 +35,10 @@ public class V_ButtonLevel : MonoBehaviour
 
 			// Save current.
 			v_SceneLevelSelection.m_CurrentButtonLevel = this;
-			// Only logged-in players in unlock-all mode save through GameDataSetting.SetData.
+			// Only logged-in players in online mode save through GameDataSetting.SetData.
 			// Everyone else writes to PlayerPrefs and then reads the values back, so both places
 			// hold the same numbers.
-			if (GameDataSetting.gameMode == Global.GameMode.UNLOCK_ALL_LEVELS && Idnet.User.LoggedIn ()) {
+			if (GameDataSetting.gameMode == GameDataSetting.MODE.online && Idnet.User.LoggedIn ()) {
 				GameDataSetting.currentLevel = m_iLevel;
 				GameDataSetting.levelMoney = m_iMoney;
 				Debug.Log (m_iLevel);

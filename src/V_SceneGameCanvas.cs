@@ -212,7 +212,7 @@ public class V_SceneGameCanvas : M_SceneBase
             Debug.Log(level + " , " + GameDataSetting.currentLevel);
             if (level == GameDataSetting.currentLevel && GameDataSetting.level < 10)
             {
-                PlayerPrefs.SetInt("level", level + 1);
+                PlayerPrefs.SetInt("level", ++level);
             }
             if (GameDataSetting.currentLevel < level)
             {

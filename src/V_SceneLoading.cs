@@ -36,9 +36,9 @@ public class V_SceneLoading : MonoBehaviour
     // Update is called once per frame
     void Update () 
     {
-        // The bar grows by 0.01 each frame and stops just under 95%, about 94 frames in. It counts
-        // frames, not real load progress.
-        if (m_fCurrentPercent + 0.01f < 0.95f) 
+        // The bar grows by 0.01 each frame and stops at 94%, 94 frames in; the limit sits half a step
+        // under 95% so that float drift can't add a 95th step. It counts frames, not real load progress.
+        if (m_fCurrentPercent + 0.01f < 0.945f) 
         {
             m_fCurrentPercent += 0.01f;
         }

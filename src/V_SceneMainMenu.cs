@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using GooglePlayGames;
-using CnControls;
 using System;
 
 public class V_SceneMainMenu : M_SceneBase
