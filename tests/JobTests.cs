@@ -637,6 +637,9 @@ public class JobTests : GameTest
         state.StateUpdate();
         state.StateExit();
         Assert.Equal(new[] { "enter", "Enter", "update", "Update", "exit", "Exit" }, calls);
+        calls.Clear();
+        new RecordingState(calls, false).StateEnter();
+        Assert.Equal(new[] { "Enter" }, calls);
     }
 
     [Fact]
