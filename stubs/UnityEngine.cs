@@ -14,7 +14,7 @@ namespace UnityEngine
         // Builds scene N from code, as a scene file would; Awake is held while it runs.
         public static Action<int> SceneBuilder;
         // A scene loaded in the background takes this many frames.
-        const int AsyncLoadFrames = 100;
+        internal const int AsyncLoadFrames = 100;
 
         internal static List<GameObject> objects = new List<GameObject>();
         internal static int activeScene;
@@ -78,11 +78,6 @@ namespace UnityEngine
         {
             pendingScene = index;
             pendingFrames = frames;
-        }
-
-        internal static void RequestAsyncLoad(int index)
-        {
-            RequestLoad(index, AsyncLoadFrames);
         }
 
         static void Load(int index)
@@ -526,7 +521,7 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static void LoadScene(int sceneBuildIndex) { EngineHost.RequestLoad(sceneBuildIndex, 0); }
-        public static void LoadSceneAsync(int sceneBuildIndex) { EngineHost.RequestAsyncLoad(sceneBuildIndex); }
+        public static void LoadSceneAsync(int sceneBuildIndex) { EngineHost.RequestLoad(sceneBuildIndex, EngineHost.AsyncLoadFrames); }
         public static Scene GetActiveScene() { return new Scene { buildIndex = EngineHost.activeScene }; }
     }
 }
