@@ -38,11 +38,11 @@ public class Achievements : MonoBehaviour
                             //Achievement unlocked
                             if (achievement.HasUserUnlocked)
                             {
-                                UnLockedAchievements.Add(achievement.achievement, achievement.description);
+                                UnLockedAchievements[achievement.achievement] = achievement.description;
                             }
                             else
                             {
-                                LockedAchievements.Add(achievement.achievement, achievement.description);
+                                LockedAchievements[achievement.achievement] = achievement.description;
                             }
                         }
                     }

@@ -89,8 +89,13 @@ public class GameDataSetting : MonoBehaviour
                             money.ToString(),
                             levelMoney.ToString(),
                             star.ToString()
+                        }, delegate (Exception postException)
+                        {
+                            if (postException == null)
+                            {
+                                GetData();
+                            }
                         });
-                    GetData();
                 }
                 else
                 {

@@ -30,7 +30,7 @@ public class IdnetWebsite : MonoBehaviour {
 
 	public void OnPointerDownDelegate(PointerEventData data)
 	{
-        Idnet.I.DomInjection("http:///id.net");
+        Idnet.I.DomInjection("http://id.net");
     }
 
 

@@ -97,6 +97,7 @@ public class M_SceneBase : MonoBehaviour
 
         if (m_btnBackgroundMusic)
         {
+            mute = PlayerPrefs.GetInt("volume", 1) == 0;
             if (!mute)
             {
                 m_btnBackgroundMusic.image.sprite = m_sprBackgroundMusics[1];

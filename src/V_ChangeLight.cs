@@ -21,6 +21,13 @@ public class V_ChangeLight : MonoBehaviour
 	
 	void switchLight()
 	{
+		// Held while disabled; the switching goes on once enabled again.
+		if (!enabled)
+		{
+			Invoke("switchLight", 0.2f);
+			return;
+		}
+
 		if (m_iIndex == 0)
 		{
 			for(byte i = 0; i < m_goLights.Length/2; i++)

@@ -50,7 +50,7 @@ public class V_ComputerChaser : MonoBehaviour
 		
 		rotationValueFL += FrontLeftWheelCollider.rpm * 6 * Time.deltaTime;
 		FrontLeftWheelTransform.transform.rotation = FrontLeftWheelCollider.transform.rotation * 
-			Quaternion.Euler( rotationValueFL, FrontLeftWheelCollider.steerAngle, FrontLeftWheelCollider.transform.rotation.z );
+			Quaternion.Euler( rotationValueFL, FrontLeftWheelCollider.steerAngle, FrontLeftWheelCollider.transform.rotation.eulerAngles.z );
 
 
 
@@ -73,7 +73,7 @@ public class V_ComputerChaser : MonoBehaviour
 		
 		rotationValueFR += FrontRightWheelCollider.rpm * 6 * Time.deltaTime;
 		FrontRightWheelTransform.transform.rotation = FrontRightWheelCollider.transform.rotation * 
-			Quaternion.Euler( rotationValueFR, FrontRightWheelCollider.steerAngle, FrontRightWheelCollider.transform.rotation.z );
+			Quaternion.Euler( rotationValueFR, FrontRightWheelCollider.steerAngle, FrontRightWheelCollider.transform.rotation.eulerAngles.z );
 
 //==========================================================================================================
 		//Rear
@@ -96,7 +96,7 @@ public class V_ComputerChaser : MonoBehaviour
 		}
 		
 		RearLeftWheelTransform.transform.rotation = RearLeftWheelCollider.transform.rotation * 
-			Quaternion.Euler( rotationValueRL, 0, RearLeftWheelCollider.transform.rotation.z );
+			Quaternion.Euler( rotationValueRL, 0, RearLeftWheelCollider.transform.rotation.eulerAngles.z );
 		rotationValueRL += RearLeftWheelCollider.rpm * 6 * Time.deltaTime;
 
 		
@@ -119,7 +119,7 @@ public class V_ComputerChaser : MonoBehaviour
 		
 		
 		RearRightWheelTransform.transform.rotation = RearRightWheelCollider.transform.rotation * 
-			Quaternion.Euler( rotationValueRR, 0, RearRightWheelCollider.transform.rotation.z );
+			Quaternion.Euler( rotationValueRR, 0, RearRightWheelCollider.transform.rotation.eulerAngles.z );
 			rotationValueRR += RearRightWheelCollider.rpm * 6 * Time.deltaTime;
 	}
 }

@@ -153,7 +153,7 @@ public class V_SceneGameCanvas : M_SceneBase
         if (Idnet.User.LoggedIn() && GameDataSetting.gameMode == GameDataSetting.MODE.online)
         {
             int level = GameDataSetting.level;
-            int mili = (int)(missionTime - m_iTimeLeft) * 1000;
+            int mili = (int)((missionTime - m_iTimeLeft) * 1000);
 
             Idnet.I.PostHighscore(mili, idName, delegate (long score, System.Exception postHighscoreException)
             {
@@ -227,6 +227,7 @@ public class V_SceneGameCanvas : M_SceneBase
             GameDataSetting.level = PlayerPrefs.GetInt("level");
             GameDataSetting.money = PlayerPrefs.GetInt("money");
             GameDataSetting.currentLevel = PlayerPrefs.GetInt("currentLevel");
+            GameDataSetting.star = PlayerPrefs.GetInt("star");
         }
 
         PlayClickSound();

@@ -1,7 +1,7 @@
 // Stand-in for the id.net SDK (Idnet, with its Playtomic part) and for id.net's servers, whose side
 // is kept in memory for the run: sign-in, cloud save, highscores, achievements and the site check.
-// The host types the player's name into LoginUserName, may fill BlacklistedUrlsList, and calls
-// Idnet.Reset() to start over.
+// The host types the player's name into LoginUserName, may fill BlacklistedUrlsList or set
+// SaveUnreachable, and calls Idnet.Reset() to start over.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -39,6 +39,8 @@ public class Idnet
     public List<string> BlacklistedUrlsList = new List<string>();
     // The login window's user name field.
     public string LoginUserName = "";
+    // Set by the host to cut the line to the cloud save: every Get and Post then fails.
+    public bool SaveUnreachable;
 
     Dictionary<string, User> accounts = new Dictionary<string, User>();
     Dictionary<string, Dictionary<string, object>> saves = new Dictionary<string, Dictionary<string, object>>();
@@ -52,6 +54,7 @@ public class Idnet
         if (string.IsNullOrEmpty(appId)) throw new InvalidOperationException("id.net: no app id was given to Initialize");
     }
 
+    static Exception Unreachable() { return new System.Net.WebException("id.net: the cloud save can't be reached"); }
     static Exception NotSignedIn() { return new InvalidOperationException("id.net: nobody is signed in"); }
 
     public void LoginRegister(Action<Exception> callback) { callback(SignIn()); }
@@ -75,18 +78,28 @@ public class Idnet
 
     public void Logout() { User.Current = null; }
 
-    public void Post<T>(string key, T value)
+    public void Post<T>(string key, T value) { Post(key, value, null); }
+
+    public void Post<T>(string key, T value, Action<Exception> callback)
     {
         if (User.Current == null) throw NotSignedIn();
-        if (!saves.ContainsKey(User.Current.Pid)) saves[User.Current.Pid] = new Dictionary<string, object>();
-        saves[User.Current.Pid][key] = value;
+        Exception error = null;
+        if (SaveUnreachable) error = Unreachable();
+        else
+        {
+            if (!saves.ContainsKey(User.Current.Pid)) saves[User.Current.Pid] = new Dictionary<string, object>();
+            saves[User.Current.Pid][key] = value;
+        }
+        if (callback != null) callback(error);
     }
 
     public void Get<T>(string key, Action<KeyValuePair<string, T>, Exception> callback)
     {
         Dictionary<string, object> save;
         object value;
-        if (User.Current != null && saves.TryGetValue(User.Current.Pid, out save) && save.TryGetValue(key, out value))
+        if (SaveUnreachable)
+            callback(new KeyValuePair<string, T>(key, default(T)), Unreachable());
+        else if (User.Current != null && saves.TryGetValue(User.Current.Pid, out save) && save.TryGetValue(key, out value))
             callback(new KeyValuePair<string, T>(key, (T)value), null);
         else
             callback(new KeyValuePair<string, T>(key, default(T)), new KeyNotFoundException("id.net: nothing is saved under " + key));

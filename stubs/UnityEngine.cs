@@ -349,6 +349,19 @@ namespace UnityEngine
             return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(half));
         }
 
+        // The angles that Euler takes back, each in degrees from 0 to 360.
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                return new Vector3(Degrees(Math.Asin(Math.Clamp(2 * (w * x - y * z), -1f, 1f))),
+                    Degrees(Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y))),
+                    Degrees(Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z))));
+            }
+        }
+
+        static float Degrees(double radians) { return (float)((radians * 180.0 / Math.PI + 360.0) % 360.0); }
+
         internal Quaternion Inverse() { return new Quaternion(-x, -y, -z, w); }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -398,7 +411,8 @@ namespace UnityEngine
         internal static Dictionary<string, int> values = new Dictionary<string, int>();
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static int GetInt(string key) { return values.TryGetValue(key, out int value) ? value : 0; }
+        public static int GetInt(string key) { return GetInt(key, 0); }
+        public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out int value) ? value : defaultValue; }
         public static void Save() { }
     }
 

@@ -273,7 +273,7 @@ public class JobTests : GameTest
         Idnet.I.Leaderboard("level 5");
         Assert.Contains("1. Alice 30000", log.ToString());
         Assert.Equal(new[] { "CL1", "CL3", "CL5", "CL60s", "CL80kmh" }, Unlocked());
-        Assert.Equal(new[] { "6", "6", "400", "300", "1" }, CloudData());
+        Assert.Equal(new[] { "6", "6", "400", "300", "2" }, CloudData());
         Assert.Equal(6, GameDataSetting.level);
     }
 
@@ -531,7 +531,7 @@ public class JobTests : GameTest
         Find<EventTrigger>("Y8").triggers[0].callback.Invoke(new PointerEventData());
         Assert.Contains("OpenURL http://y8.com", log.ToString());
         Find<EventTrigger>("Idnet").triggers[0].callback.Invoke(new PointerEventData());
-        Assert.Contains("OpenURL http:///id.net", log.ToString());
+        Assert.Contains("OpenURL http://id.net", log.ToString());
     }
 
     [Fact]

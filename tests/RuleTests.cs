@@ -12,6 +12,11 @@ public class RuleTests : GameTest
     public void GetDataReadsTheFiveValuesInOrderOrSavesTheCurrentOnes()
     {
         LogIn("Alice");
+        Idnet.I.SaveUnreachable = true;
+        GameDataSetting.GetData();
+        Assert.Single(log.ToString().Split('\n'), line => line.StartsWith("No Data returned"));
+        Idnet.I.SaveUnreachable = false;
+
         GameDataSetting.level = 4;
         GameDataSetting.star = 2;
         GameDataSetting.GetData();
