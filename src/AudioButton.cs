@@ -23,6 +23,6 @@ public class AudioButton : MonoBehaviour
         audioSource.volume = 1f;
         audioSource.PlayOneShot(m_ButtonClick);
         DontDestroyOnLoad(audioSource.gameObject);
-        audioSource.gameObject.gameObject.AddComponent<DestroyObjectAfterSecond>();
+        audioSource.gameObject.AddComponent<DestroyObjectAfterSecond>();
     }
 }
