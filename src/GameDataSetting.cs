@@ -99,11 +99,9 @@ public class GameDataSetting : MonoBehaviour
                 }
                 else
                 {
-                    string response = string.Empty;
                     int count = 0;
                     foreach (string s in keyValuePair.Value)
                     {
-                        response += " | " + s;
                         if (count == 0)
                         {
                             level = int.Parse(s);
